@@ -87,8 +87,8 @@ public class GooglePlayCenter: MonoBehaviour
 	
 	public int GetMyScore()
 	{
-		if (Singletone<GooglePlayManager>.instance.GetLeaderBoard(LEADERBOARD_ID) != null)
-		   return Singletone<GooglePlayManager>.instance.GetLeaderBoard(LEADERBOARD_ID).GetScore(GPCollectionType.COLLECTION_PUBLIC, GPBoardTimeSpan.TIME_SPAN_ALL_TIME);
+		if (Singletone<GooglePlayManager>.instance.GetLeaderBoard(LEADERBOARD_NAME) != null)
+		   return Singletone<GooglePlayManager>.instance.GetLeaderBoard(LEADERBOARD_NAME).GetScore(GPCollectionType.COLLECTION_PUBLIC, GPBoardTimeSpan.TIME_SPAN_ALL_TIME);
 		else
 		   return 0;
 	}

@@ -565,7 +565,7 @@ public class MenuButton : MonoBehaviour
             return;
         }
 
-        if (Control.touch_rel && swipe_activate != Control.SWIPES.NONE)
+        if (Control.touch_rel && swipe_activate != Control.SWIPES.NOTHING)
         {
             if (Control.swipe == swipe_activate)
             {
@@ -577,7 +577,7 @@ public class MenuButton : MonoBehaviour
 
         if (blockWhenSwipe)
         {
-            if (Control.swipe != Control.SWIPES.NONE)
+            if (Control.swipe != Control.SWIPES.NOTHING)
             {
                 releaseholder = false;
                 return;
