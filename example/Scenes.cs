@@ -109,7 +109,7 @@ public static class Scenes
 		MainMenu menu = Service<MainMenu>();
 		Transform ui = Obj("ui", null, 0, 0).transform;
 
-		Button("play", ui, -6, 3, loading, "LoadScene", "game_screen");
+		Button("play", ui, -6, 3, loading, "LoadScene", "game_screen").particle = Effect("sparkle");
 		Button("leaderboard", ui, -3, 3, menu.gameObject, "ShowLeaderBoard");
 		Button("achievements", ui, 3, 3, menu.gameObject, "ShowAchivments");
 		Button("like", ui, 6, 3, menu.gameObject, "FacebookLike");

@@ -220,6 +220,8 @@ public class JobTests : GameTest
 		Assert.Equal("normal", Get<Renderer>("leaderboard").material.name);
 		Play("swipe left", "wait 1");
 		Assert.False(Get<MenuButton>("info_close").switchoff);
+		Play("tap play");
+		Assert.NotNull(Find("sparkle(Clone)"));
 	}
 
 	[Fact]

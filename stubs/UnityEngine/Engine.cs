@@ -120,7 +120,7 @@ namespace UnityEngine
 			return objects.Where(g => g.Live).SelectMany(g => g.components.OfType<T>()).ToArray();
 		}
 
-		static IEnumerable<MonoBehaviour> Behaviours() { return Live<MonoBehaviour>().Where(b => b.enabled && b.gameObject.Live); }
+		static IEnumerable<MonoBehaviour> Behaviours() { return Live<MonoBehaviour>().Where(b => b.enabled); }
 
 		static void Begin(MonoBehaviour b)
 		{
