@@ -1,8 +1,8 @@
 // Plain stand-in for the Android plugin's AdMob ad service: banners only keep whether they show.
 using UnityEngine;
 
-public enum GoogleGenger { Unknown, Male, Female }
-public enum GADBannerSize { BANNER, SMART_BANNER }
+public enum GoogleGenger { Unknown }
+public enum GADBannerSize { BANNER }
 
 public class GoogleMobileAdBanner
 {

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public enum GPConnectionState { STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
-public enum GPCollectionType { COLLECTION_PUBLIC, COLLECTION_SOCIAL }
-public enum GPBoardTimeSpan { TIME_SPAN_DAILY, TIME_SPAN_WEEKLY, TIME_SPAN_ALL_TIME }
+public enum GPConnectionState { STATE_DISCONNECTED, STATE_CONNECTED }
+public enum GPCollectionType { COLLECTION_PUBLIC }
+public enum GPBoardTimeSpan { TIME_SPAN_ALL_TIME }
 
 public class GooglePlayConnection : EventDispatcher
 {
