@@ -39,12 +39,8 @@ public static class Example
 	{
 		GameObject go = Find(name);
 		if (!go) return null;
-		foreach (Camera cam in new[] { Control.GUICam, Camera.main }.Where(c => c))
-		{
-			Vector3 p = cam.WorldToScreenPoint(go.transform.position);
-			if (p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height) return p;
-		}
-		return null;
+		Camera cam = new[] { Control.GUICam, Camera.main }.FirstOrDefault(c => c && c.Sees(go.transform.position));
+		return cam ? cam.WorldToScreenPoint(go.transform.position) : (Vector3?)null;
 	}
 
 	static void Swipe(Vector3 from, Vector3 to)

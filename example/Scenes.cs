@@ -90,14 +90,13 @@ public static class Scenes
 		return cam;
 	}
 
-	static Clouds Clouds(Transform campos, float z)
+	static void Clouds(Transform campos)
 	{
 		Clouds clouds = Service<Clouds>();
 		clouds.speed = -1;
 		clouds.distance_factor = 0.5f;
 		clouds.campos = campos;
-		for (int i = 0; i < 3; i++) Obj("cloud" + i, clouds.transform, i * 4 - 4, 6, z + i * 30);
-		return clouds;
+		for (int i = 0; i < 3; i++) Obj("cloud" + i, clouds.transform, i * 4 - 4, 6, i * 30);
 	}
 
 	public static void MainMenu()
@@ -148,7 +147,7 @@ public static class Scenes
 		AspectRatioObject logo = Obj("logo", null, 0, 1.5f).AddComponent<AspectRatioObject>();
 		logo.pos_scale_4_3 = new Vector3(1, 0.8f, 1);
 		logo.pos_scale_16_10 = new Vector3(1, 0.9f, 1);
-		Clouds(cam.transform, 0);
+		Clouds(cam.transform);
 	}
 
 	static GameObject Palm(string name, float trunkY, float uptrunkY)
@@ -291,6 +290,6 @@ public static class Scenes
 		sfx.AddComponent<AudioSource>();
 		sfx.AddComponent<SfxController>().sfx = Sound("wind");
 		Service<FPSCounter>();
-		Clouds(cam.transform, 0);
+		Clouds(cam.transform);
 	}
 }

@@ -29,7 +29,8 @@ namespace UnityEngine
 			return new Vector3((d.x / (h * aspect) / 2 + 0.5f) * Screen.width, (d.y / h / 2 + 0.5f) * Screen.height, d.z);
 		}
 
-		internal bool Sees(Vector3 position)
+		/// <summary>The host's side: whether this camera shows the world point on screen.</summary>
+		public bool Sees(Vector3 position)
 		{
 			Vector3 p = WorldToScreenPoint(position);
 			return p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
