@@ -241,5 +241,12 @@ public class JobTests : GameTest
 		Example.Start(1440, 1080, prefs);
 		Play("wait 0.1");
 		Assert.Equal(1.2f, Find("logo").transform.position.y, 4);
+		AspectRatioObject local = new GameObject("local").AddComponent<AspectRatioObject>();
+		local.transform.parent = Find("logo").transform;
+		local.transform.localPosition = new Vector3(0, 1.5f, 0);
+		local.pos_scale_4_3 = new Vector3(1, 0.8f, 1);
+		local.transform_local = true;
+		Play("wait 0.1");
+		Assert.Equal(1.2f, local.transform.localPosition.y, 4);
 	}
 }

@@ -50,7 +50,7 @@ public class AspectRatioObject : MonoBehaviour
 		ar = CalculateAspect();
 
 		defpos = transform.position;
-		defpos_loc = transform.position;
+		defpos_loc = transform.localPosition;
 		
 		scale_offset_the_childs_old = scale_offset_the_childs;
 		
