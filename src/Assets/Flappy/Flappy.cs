@@ -207,7 +207,7 @@ public class Flappy : MonoBehaviour
 		
 		// no forward movement after hitting a tree or the ground
 		
-		if ((int)state > (int)BIRD.Fly) return;
+		if (state > BIRD.Fly) return;
 		
 		Vector3 pos = transform.position;
 		

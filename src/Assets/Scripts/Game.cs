@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-
-using System.Collections;
 using System.Collections.Generic;
 
 public class Game:MonoBehaviour
@@ -115,10 +113,10 @@ public class Game:MonoBehaviour
 		p.z = prevtree + this.tree_zoffset;
 
 		GameObject go;
-		if (UnityEngine.Random.Range(0.0f, (float)level_step) < level -4)
-		   go = (GameObject)Instantiate(palmprefabs[UnityEngine.Random.Range(0, (int)palmprefabs.Length)], p, Quaternion.identity);
+		if (UnityEngine.Random.Range(0.0f, level_step) < level -4)
+		   go = (GameObject)Instantiate(palmprefabs[UnityEngine.Random.Range(0, palmprefabs.Length)], p, Quaternion.identity);
 		else
-		  go = (GameObject)Instantiate(palmprefabs_easy[UnityEngine.Random.Range(0, (int)palmprefabs_easy.Length)], p, Quaternion.identity);
+		  go = (GameObject)Instantiate(palmprefabs_easy[UnityEngine.Random.Range(0, palmprefabs_easy.Length)], p, Quaternion.identity);
 
 		PalmTree pt = (PalmTree)go.GetComponent("PalmTree");
 		pt.flappy = this.flapy;
