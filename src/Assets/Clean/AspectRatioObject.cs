@@ -36,9 +36,9 @@ public class AspectRatioObject : MonoBehaviour
 		float fb = Mathf.Abs(ar1610 - screenRatio);
 		float fc = Mathf.Abs(ar169 - screenRatio);
 	
-		if (fa < fc && fa < fb) ar = 0; // 4:3
-		if (fb < fc && fb < fa) ar = 1; // 16:10
-		if (fc < fa && fc < fb) ar = 2; // 16:9
+		if (fa < fc && fa < fb) ar = AR_43;
+		if (fb < fc && fb < fa) ar = AR_1610;
+		if (fc < fa && fc < fb) ar = AR_169;
 		
 		return ar;
 	}

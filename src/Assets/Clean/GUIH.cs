@@ -8,7 +8,7 @@ public class GUIH : MonoBehaviour
     public static int ALIGN_BOTTOM = 2;
     public static int ALIGN_CENTER_V = 4;
     public static int ALIGN_CENTER_H = 8;
-    public static int ALIGN_CENTER = 4 + 8;
+    public static int ALIGN_CENTER = ALIGN_CENTER_V + ALIGN_CENTER_H;
 
 	public static Rect frame;
 

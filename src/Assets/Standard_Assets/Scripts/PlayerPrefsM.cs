@@ -30,7 +30,7 @@ public class PlayerPrefsM : MonoBehaviour
         if (prefs == "stop_gamecenter")
         {
             return stop_gamecenter;
-        };        
+        }        
         Debug.LogError("invalid preference request: " + prefs);
         return 0;
     }
