@@ -167,7 +167,7 @@ public class MenuButton : MonoBehaviour
                     {
                         if (ast.anims[j].sound != null)
                         {
-                            need_audio |= true;
+                            need_audio = true;
                         }
                     }
                 }
@@ -175,8 +175,8 @@ public class MenuButton : MonoBehaviour
         }
         if (need_audio)
         {
-            AudioSource airport_ctrl = gameObject.AddComponent<AudioSource>();
-            airport_ctrl.playOnAwake = false;
+            AudioSource audio_source = gameObject.AddComponent<AudioSource>();
+            audio_source.playOnAwake = false;
         }
 
         ChangeMaterial(MATERIAL_NORMAL);
